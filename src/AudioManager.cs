@@ -105,7 +105,7 @@ public class AudioManager : GameBehaviour {
         if (clip && volume > 0) {
             // One-shot effects play at the main camera's position, so a scene with no main camera
             // will throw here.
-            AudioSource.PlayClipAtPoint(clip, Camera.main.transform.position, volume);
+            AudioSource.PlayClipAtPoint(clip, Camera.main.transform.position, volume * Instance.clipVolume);
         }
         else {
             // A volume of zero or less also reaches this branch and logs "not find clip" even when
@@ -127,7 +127,7 @@ public class AudioManager : GameBehaviour {
         string url = string.Format("AudioClips/clips/{0}", name);
         AudioClip clip = Resources.Load<AudioClip>(url.Trim());
         if (clip && volume > 0) {
-            AudioSource.PlayClipAtPoint(clip, Camera.main.transform.position, volume);
+            AudioSource.PlayClipAtPoint(clip, Camera.main.transform.position, volume * Instance.clipVolume);
         }
         else {
             print(string.Format("not find clip :{0} ", name));

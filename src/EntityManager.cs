@@ -18,4 +18,16 @@ public class EntityManager : Singleton<EntityManager> {
     public void AddEntity(IEntity entity) {
         add_list.Add(entity);
     }
+
+    /// <summary>
+    /// Entities added since the last update join the set, then every entity is updated.
+    /// </summary>
+    public override void Update(float time) {
+        base.Update(time);
+        entities.UnionWith(add_list);
+        add_list.Clear();
+        foreach (var entity in entities) {
+            entity.Update(time);
+        }
+    }
 }

@@ -27,8 +27,6 @@ public class TableSlotItemController : GameBehaviour
         for (int i = 0; i < slotItems.Length; i++)
         {
             ViewIdentity view = slotItems[i].gameObject.AddComponent<ViewIdentity>();
-            // Every view is given the same Identity instance, so the localID left on it after the
-            // loop is the last index.
             view.Identity = identity;
             view.Identity.localID = i.ToString();
         }

@@ -1,0 +1,7 @@
+public static class GameSetting
+{
+    /// <summary>
+    /// The guide is off, so no guide view is made.
+    /// </summary>
+    public static bool openGuide = false;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something EntityManager updates each frame.
+/// </summary>
+public interface IEntity
+{
+    void Update(float time);
+}

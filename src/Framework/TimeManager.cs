@@ -1,0 +1,6 @@
+using System;
+
+public static class TimeManager
+{
+    public static DateTime Now => DateTime.Now;
+}

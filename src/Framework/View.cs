@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the views shown inside windows.
+/// </summary>
+public class View : GameBehaviour
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GuideConfig : BaseScriptConfig<GuideConfig>
+{
+    public GameObject guideView;
+}

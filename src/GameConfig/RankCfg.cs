@@ -1,0 +1,12 @@
+namespace GameConfig
+{
+    public class Rank : ConfigRow
+    {
+        public int PlayID;
+        public long TotalEarnings;
+    }
+
+    public class RankCfg : ConfigTable<Rank>
+    {
+    }
+}

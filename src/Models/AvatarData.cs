@@ -1,0 +1,5 @@
+public class AvatarData
+{
+    public int id;
+    public int Type;
+}

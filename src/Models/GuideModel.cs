@@ -1,0 +1,4 @@
+public class GuideModel : Module
+{
+    public bool IsGuiding;
+}

@@ -1,0 +1,4 @@
+public class SkinPhotoData
+{
+    public GameConfig.SkinPhoto Vo;
+}
