@@ -17,9 +17,6 @@ public class ADBtnStateComponent : GameBehaviour
     public string eventName;
     public Action<BtnState> onClickBtn;
 
-    [Inject]
-    GuideModel GuideModel { get; set; }
-
     protected override void Awake()
     {
         base.Awake();
@@ -28,7 +25,7 @@ public class ADBtnStateComponent : GameBehaviour
 
     public BtnState RefreshStatus()
     {
-        var state = GuideModel.IsGuiding ? BtnState.Guide
+        var state = GuideView.IsGuiding ? BtnState.Guide
             : ADManager.Instance.IsRewardedVideoReady() ? BtnState.Ready : BtnState.NoAD;
         for (int i = 0; i < transform.childCount; i++)
             transform.GetChild(i).gameObject.SetActive(i == (int)state);
