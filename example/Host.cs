@@ -111,7 +111,7 @@ public static class Host
             var table = Make<TableSlotItemController>("Table", w.transform, t =>
             {
                 for (int i = 0; i < 8; i++)
-                    Make<TableSlotItem>("slot" + i, t.transform, s => s.prefab = element);
+                    Make<TableSlotItem>("slot" + i, t.transform, s => { s.prefab = element; s.transform.localPosition = Vector3.one * i; }).flag_Image.enabled = false;
             });
             var types = new[] { WindowType.Setting, WindowType.AutoMerge, WindowType.Charm, WindowType.GemShop, WindowType.Shop,
                 WindowType.Rank, WindowType.Share, WindowType.Signin, WindowType.OffLineReward };
