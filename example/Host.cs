@@ -150,7 +150,8 @@ public static class Host
         {
             Window<GemShopView>(type, w =>
             {
-                w.items_root = Child("items", w.transform).transform;
+                w.sign_obj = Child("sign_obj", w.transform);
+                w.items_root = Child("items", w.sign_obj.transform).transform;
                 for (int day = 1; day <= 7; day++)
                     Make<SigninItemView>("day" + day, w.items_root, s =>
                     {
