@@ -393,7 +393,6 @@ public class MonoBehaviour : Behaviour
         Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, rate = repeatRate });
 
     public void CancelInvoke() => Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this));
-    public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName);
     public static void print(object message) => Console.WriteLine(message);
 }
 

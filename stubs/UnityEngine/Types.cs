@@ -35,10 +35,7 @@ public struct Vector3
     public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => a * d;
-    public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
     public static bool operator ==(Vector3 a, Vector3 b) => Near(a.x - b.x, a.y - b.y, a.z - b.z, 0);
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
     public override bool Equals(object other) => other is Vector3 v && v.x == x && v.y == y && v.z == z;
@@ -63,7 +60,6 @@ public struct Color
     public static Color red => new Color(1, 0, 0);
     public static Color green => new Color(0, 1, 0);
     public static Color white => new Color(1, 1, 1);
-    public static Color black => new Color(0, 0, 0);
     public static Color clear => new Color(0, 0, 0, 0);
     public static Color gray => new Color(0.5f, 0.5f, 0.5f);
     public static bool operator ==(Color x, Color y) => Vector3.Near(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
@@ -89,7 +85,6 @@ public struct Rect
 public static class Debug
 {
     public static void Log(object message) => Console.WriteLine(message);
-    public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
     public static void LogError(object message) => Console.WriteLine("Error: " + message);
 }
 

@@ -37,8 +37,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> calls = new();
 
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke()
         {
@@ -51,8 +49,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> calls = new();
 
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke(T0 arg0)
         {
@@ -77,11 +73,6 @@ namespace UnityEngine.EventSystems
         void OnBeginDrag(PointerEventData eventData);
     }
 
-    public interface IDragHandler : IEventSystemHandler
-    {
-        void OnDrag(PointerEventData eventData);
-    }
-
     public interface IEndDragHandler : IEventSystemHandler
     {
         void OnEndDrag(PointerEventData eventData);
@@ -90,7 +81,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public GameObject pointerEnter;
-        public Vector3 position;
     }
 
     public class UIBehaviour : MonoBehaviour
