@@ -275,6 +275,7 @@ public class UIManager : GameBehaviour
             window.IsShowing = false;
 
             this.Dispatch(UIEvent.OnCloseUI, window);
+            ShowInterstitialAd(window.Type, false);
 
             // The current window is reassigned only when the top window is closed; closing a lower
             // one leaves it as it is.
@@ -304,6 +305,7 @@ public class UIManager : GameBehaviour
                 {
                     AnalysisManager.Instance.Event("InterVideo",
                     "Type", windowType, "State", "Show");
+                    ADManager.Instance.ShowInterstitialAd(windowType.ToString(), ResetADtimer);
                 }
                 break;
         }

@@ -29,10 +29,21 @@ public class RewardTests
     [Fact]
     public void RewardedVideoCallsBackOnceOnTheFrameLoop()
     {
+        var basic = ConfigManager.Instance.BasicConfic;
+        float interval = basic.InterstitialAdInterval;
+        basic.InterstitialAdInterval = 1;
         Game.Start();
         var stdout = Console.Out;
         var log = new StringWriter();
         Console.SetOut(log);
+        Host.Wait(1);
+        for (int i = 0; i < 2; i++)
+        {
+            Game.Click("OpenSetting");
+            Game.Click("SettingView/close");
+        }
+        basic.InterstitialAdInterval = interval;
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "InterstitialVideo Type=Setting State=Show"));
         string seen = null;
         int calls = 0;
         ADManager.Instance.ShowRewardedVideo("T", () => { calls++; seen = log.ToString(); });
