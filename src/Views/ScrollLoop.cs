@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A list that keeps only visibleCount rows, filled by setItem for the indices in view.
 /// </summary>
-public class ScrollLoop : MonoBehaviour
+public class ScrollLoop : GameBehaviour
 {
     public Transform content;
     public int visibleCount = 5;
@@ -27,16 +27,7 @@ public class ScrollLoop : MonoBehaviour
     public void SetMiddleIndex(int index)
     {
         first = Math.Max(0, Math.Min(index - visibleCount / 2, count - visibleCount));
-        int shown = Math.Min(visibleCount, count);
-        while (content.childCount < shown)
-            Instantiate(prefab, content);
-        for (int i = 0; i < content.childCount; i++)
-        {
-            var row = content.GetChild(i).gameObject;
-            row.SetActive(i < shown);
-            if (i < shown)
-                setItem(first + i, row);
-        }
+        UpdateGird(content, prefab, Math.Min(visibleCount, count), (i, row) => setItem(first + i, row));
     }
 
     public bool IsInner(int index)
