@@ -67,6 +67,8 @@ public class ADManager : MonoBehaviour {
             }
             case ADEvent.OnRewardVideoShowFail: {
                 SendEvent("Fail");
+                isShowing = false;
+                rewardVideoCallback = null;
 
                 break;
             }

@@ -66,17 +66,18 @@ public class RewardConfirmView : UIWindow
 
             icon2.gameObject.SetActive(false);
             addText.SetActive(false);
-            // Only doubleable coin and gem rewards offer the ad button. The readiness event is
-            // logged only when an ad is actually available.
+            // Only doubleable coin and gem rewards offer the ad button, or the no-ad button while no
+            // video is loaded. The readiness event is logged only when an ad is actually available.
             if (cur_reward.CanDouble && (cur_reward.type == RewardType.Dimond || cur_reward.type == RewardType.Glod))
             {
-                if (ADManager.Instance.IsRewardedVideoReady() )
+                bool ready = ADManager.Instance.IsRewardedVideoReady();
+                if (ready)
                 {
                     string flag = string.Format("DoubleReward,{0},{1}", cur_reward.source, cur_reward.type);
                     AnalysisManager.Instance.Event("RewardVideo", "Type", flag, "State", "Ready");
                 }
-                freeBtn.gameObject.SetActive(true);
-                noAdBtn.gameObject.SetActive(false);
+                freeBtn.gameObject.SetActive(ready);
+                noAdBtn.gameObject.SetActive(!ready);
 
                 // Moves the confirm button aside to make room for the ad button.
                 normalBtn.transform.localPosition = new Vector3(160, 0, 0);

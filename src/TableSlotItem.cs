@@ -46,6 +46,13 @@ public class TableSlotItem : GameBehaviour, IDropable
         }
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        if (tableSlot != null)
+            tableSlot.element.OnValueChange -= OnSlotElementChange;
+    }
+
     void OnSlotElementChange(Element oldValue, Element newValue)
     {
         UpdateView();

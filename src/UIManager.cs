@@ -125,6 +125,9 @@ public class UIManager : GameBehaviour
                 obj = GameObject.Instantiate(obj, UIRoot.transform);
                 window = obj.GetComponent<UIWindow>();
                 window.Type = type;
+                // The close button's identity was made in Awake, before the type was known.
+                if (window.close)
+                    window.close.GetComponent<ViewIdentity>().Identity.value = type.ToString();
                 windows.Add(window);
             }
         }

@@ -30,8 +30,7 @@ public class UIWindow : View
         if (close)
         {
             close.onClick.AddListener(Close);
-            // Type is read in Awake, before ShowView assigns it, so the close button's identity
-            // value is the enum's default.
+            // Type is not set yet in Awake; ShowView puts it in the identity's value once it is.
             close.gameObject.GetOrAddComponent<ViewIdentity>().Identity 
                 = new Identity() { type = typeof(WindowType).Name, value = Type.ToString(), localID = "closeBtn" };
         }

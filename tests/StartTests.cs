@@ -72,6 +72,7 @@ public class StartTests
         Game.Click("mask");
         Assert.Equal(WindowType.Charm, UIManager.CurrentWindowType);
         Assert.Equal(190, mask.sortingOrder);
+        Assert.Equal("Charm", Host.Find("CharmView/close").GetComponent<ViewIdentity>().Identity.value);
         Game.Click("CharmView/close");
         UIManager.Instance.Back();
         Assert.Equal(WindowType.Main, UIManager.CurrentWindowType);

@@ -41,6 +41,12 @@ public class TableTests
         AddSlot();
         Assert.NotNull(Host.Find("slot6"));
         Assert.Null(Host.Find("Table/addButton"));
+
+        var slot = Game.Find<TableSlotItem>("slot0");
+        var view = slot.curElement;
+        Object.Destroy(slot.gameObject);
+        slot.tableSlot.element.Value = null;
+        Assert.NotNull(view.element);
     }
 
     [Fact]
