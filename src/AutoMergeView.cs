@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Offers the auto merge buff for a guide step, a rewarded video or diamonds; all paths add buff 3
-/// and close.
+/// Offers the auto merge buff for a guide step, a rewarded video or diamonds; all paths add it and
+/// close.
 /// </summary>
 public class AutoMergeView : UIWindow
 {
@@ -50,7 +50,7 @@ public class AutoMergeView : UIWindow
 
     public void OnClickGuideBtn()
     {
-        buffComponent.AddBuff(3);
+        buffComponent.AddBuff((int)BuffType.AutoMerge);
         OnClick();
     }
 
@@ -59,18 +59,18 @@ public class AutoMergeView : UIWindow
         // The buff is given only in the callback run after the video.
         ADManager.Instance.ShowRewardedVideo("AutoMerge", () =>
         {
-            buffComponent.AddBuff(3);
+            buffComponent.AddBuff((int)BuffType.AutoMerge);
             OnClick();
         });
     }
 
     public void OnClickDiamondBtn()
     {
-        int price = this.GetConfig<GameConfig.BuffVauleCfg>()[3].BuffPrice;
+        int price = this.GetConfig<GameConfig.BuffVauleCfg>()[(int)BuffType.AutoMerge].BuffPrice;
         // Nothing is granted when MinusDiamond returns false.
         if (stateModel.MinusDiamond(price))
         {
-            buffComponent.AddBuff(3);
+            buffComponent.AddBuff((int)BuffType.AutoMerge);
             OnClick();
             AnalysisManager.Instance.Event("DiamondUsed",
    "Type", "AutoMerge", "Count", 3);

@@ -46,7 +46,7 @@ public class CharmView : UIWindow
             aDBtnState.RefreshStatus();
         };
         // Read once in Awake; the slider shows remaining time over this maximum.
-        maxTime = this.GetConfig<GameConfig.BuffVauleCfg>()[2].BuffMaxTime;
+        maxTime = this.GetConfig<GameConfig.BuffVauleCfg>()[(int)BuffType.SpeedMultiplied].BuffMaxTime;
         dimondText.text = ConfigManager.Instance.BasicConfic.CharmPrice.ToString();
         dimondText2.text = dimondText.text;
     }
