@@ -11,8 +11,7 @@ public class EntityManager : Singleton<EntityManager> {
     /// is called.
     /// </summary>
     public T CreatEntity<T>() where T : IEntity {
-        var entity = Activator.CreateInstance<T>();
-        return entity;
+        return Activator.CreateInstance<T>();
     }
 
     public void AddEntity(IEntity entity) {

@@ -27,7 +27,7 @@ public class GemItemView : GameBehaviour, IPointerClickHandler
     {
         base.Start();
         // Config ids appear 1-based: the first sibling reads entry 1.
-        goods = Singleton<ConfigManager>.Instance.GetConfig<GameConfig.GoodsPriceCfg>()[(transform.GetSiblingIndex() + 1)];
+        goods = Singleton<ConfigManager>.Instance.GetConfig<GameConfig.GoodsPriceCfg>()[transform.GetSiblingIndex() + 1];
 
         // With no matching entry, the tile keeps its prefab contents, and a click passes null
         // goods.

@@ -71,7 +71,7 @@ public class ModuleManager : Singleton<ModuleManager>, IContext, ISerializable {
         var type = typeof(T);
         // An existing module of the same type is kept and the new one is ignored.
         if (!dic.ContainsKey(type)) {
-            dic.Add(typeof(T), model);
+            dic.Add(type, model);
         }
     }
 

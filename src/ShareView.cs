@@ -70,7 +70,7 @@ public class ShareView : UIWindow
                     type = RewardType.Dimond,
                     value = 3
                 });
-                Dispatch< ShareEvent>(ShareEvent.OnShare);
+                Dispatch(ShareEvent.OnShare);
             }
         });
     }

@@ -98,7 +98,7 @@ public class ShopView : UIWindow
         }
 
 
-        List<GameConfig.GoodsPrice> configs = GetConfig<GameConfig.GoodsPriceCfg>().Where<GameConfig.GoodsPrice>(a => a.GoodsKind == 1).ToList();
+        List<GameConfig.GoodsPrice> configs = GetConfig<GameConfig.GoodsPriceCfg>().Where(a => a.GoodsKind == 1).ToList();
 
         UpdateGird(grid, prefab, configs.Count, (i, obj) =>
         {

@@ -59,7 +59,6 @@ public class TableSlotItemController : GameBehaviour
 
     public void UpdateView()
     {
-        CollectionProperty<TableSlot> slots = shop.tableSlots;
         for (int i = 0; i < slotItems.Length; i++)
         {
             var slotItem = slotItems[i];

@@ -76,8 +76,7 @@ public class UIManager : GameBehaviour
     }
     void FireAction()
     {
-        var ac = mainUIActions.Dequeue();
-        ac.Invoke();
+        mainUIActions.Dequeue().Invoke();
     }
 
     void Update()
@@ -238,7 +237,7 @@ public class UIManager : GameBehaviour
             int order = index * 100 + UIRoot.sortingOrder;
             if (win.sortingOrder != order)
             {
-                win.sortingOrder = index * 100 + UIRoot.sortingOrder;
+                win.sortingOrder = order;
                 win.SortLayer();
             }
             index++;
