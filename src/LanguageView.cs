@@ -18,14 +18,14 @@ public class LanguageView : MonoBehaviour
     private void Start()
     {
         items = root.GetComponentsInChildren<SetLanguage>();
-        foreach(var l in items)
+        foreach(var language in items)
         {
-            l.GetComponent<Button>().onClick.AddListener(() =>
+            language.GetComponent<Button>().onClick.AddListener(() =>
             {
-                LocalizationManager.CurrentLanguage = l._Language;
-                select_img.transform.parent = l.transform;
+                LocalizationManager.CurrentLanguage = language._Language;
+                select_img.transform.parent = language.transform;
                 select_img.transform.localPosition = Vector3.zero;
-                AnalysisManager.Instance.Event("FunctionBtn","Type","Language", "Data",l._Language);
+                AnalysisManager.Instance.Event("FunctionBtn","Type","Language", "Data",language._Language);
             });
         }
 
@@ -38,11 +38,11 @@ public class LanguageView : MonoBehaviour
     /// </summary>
     void UpdateView()
     {
-        foreach (var l in items)
+        foreach (var language in items)
         {
-            if(l._Language == LocalizationManager.CurrentLanguage)
+            if(language._Language == LocalizationManager.CurrentLanguage)
             {
-                select_img.transform.parent = l.transform;
+                select_img.transform.parent = language.transform;
                 select_img.transform.localPosition = Vector3.zero;
             }
         }

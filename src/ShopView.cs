@@ -100,7 +100,7 @@ public class ShopView : UIWindow
 
         List<GameConfig.GoodsPrice> configs = GetConfig<GameConfig.GoodsPriceCfg>().Where(a => a.GoodsKind == 1).ToList();
 
-        UpdateGird(grid, prefab, configs.Count, (i, obj) =>
+        UpdateGrid(grid, prefab, configs.Count, (i, obj) =>
         {
             var item = obj.GetComponent<ShopItemView>();
             item.SetData(configs[i]);

@@ -72,8 +72,8 @@ public class StatsView : View
             // to and including Count.
             for (int i = StateModel.Level + 1; i <= GetConfig<GameConfig.LevelValueCfg>().Count; i++)
             {
-                var l = GetConfig<GameConfig.LevelValueCfg>()[i];
-                if (l != null && l.DiamondsReward > 0)
+                var level = GetConfig<GameConfig.LevelValueCfg>()[i];
+                if (level != null && level.DiamondsReward > 0)
                 {
                     deactiveBox.gameObject.SetActive(true);
                     TextConfig.Instance.SetLevelText(rewardLevel, i);

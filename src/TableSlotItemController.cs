@@ -62,7 +62,7 @@ public class TableSlotItemController : GameBehaviour
         for (int i = 0; i < slotItems.Length; i++)
         {
             var slotItem = slotItems[i];
-            var slot = shop.GetTableSolt(i);
+            var slot = shop.GetTableSlot(i);
             if (slot != null)
             {
                 slotItem.SetData(slot, this);
@@ -76,25 +76,25 @@ public class TableSlotItemController : GameBehaviour
         UpdateAddButtonPos();
     }
 
-    public void MoveElemToSlot(ElementItemView ele, TableSlotItem solt)
+    public void MoveElemToSlot(ElementItemView ele, TableSlotItem slot)
     {
-        shop.DropElementToTableSlot(ele.element, solt.tableSlot);
+        shop.DropElementToTableSlot(ele.element, slot.tableSlot);
     }
 
     void UpdateAddButtonPos()
     {
-        var solts = shop.tableSlots;
+        var slots = shop.tableSlots;
         // With 5 views and 5 slots, or for VIP, the button hides; with 3 slots it sits at view
         // index 3.
-        if (solts.Count >= slotItems.Length
+        if (slots.Count >= slotItems.Length
                     || this.StateModel.Vip)
         {
             addButton.gameObject.SetActive(false);
         }
-        else if (slotItems.Length > solts.Count)
+        else if (slotItems.Length > slots.Count)
         {
             addButton.gameObject.SetActive(true);
-            addButton.transform.position = slotItems[solts.Count].transform.position;
+            addButton.transform.position = slotItems[slots.Count].transform.position;
         }
     }
 

@@ -99,8 +99,8 @@ public class UIManager : GameBehaviour
         var types = TypeExtend.GetSubTypes(typeof(UIController));
         foreach (var type in types)
         {
-            var a = gameObject.AddComponent(type) as UIController;
-            ctrls.Add(a);
+            var controller = gameObject.AddComponent(type) as UIController;
+            ctrls.Add(controller);
         }
     }
 

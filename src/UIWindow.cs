@@ -50,8 +50,8 @@ public class UIWindow : View
         // Child canvas base orders are stored once, so offsets never add up over repeated sorts.
         if (childs_canvas.Count == 0)
         {
-            var parentCanvas = GetComponentsInChildren<Canvas>(true);
-            foreach (var item in parentCanvas)
+            var childCanvases = GetComponentsInChildren<Canvas>(true);
+            foreach (var item in childCanvases)
             {
                 if (item == canvas)
                     continue;

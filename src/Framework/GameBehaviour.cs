@@ -73,7 +73,7 @@ public class GameBehaviour : MonoBehaviour
     /// <summary>
     /// Spawns the children the grid lacks, shows the first count and hides the rest.
     /// </summary>
-    public void UpdateGird(Transform grid, GameObject prefab, int count, Action<int, GameObject> action)
+    public void UpdateGrid(Transform grid, GameObject prefab, int count, Action<int, GameObject> action)
     {
         while (grid.childCount < count)
             Spawn(prefab, grid);

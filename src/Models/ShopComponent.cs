@@ -52,7 +52,7 @@ public class ShopComponent : Module
         return slots.items.Find(s => s.element.Value == null);
     }
 
-    public TableSlot GetTableSolt(int index)
+    public TableSlot GetTableSlot(int index)
     {
         return index < tableSlots.Count ? tableSlots[index] : null;
     }

@@ -27,7 +27,7 @@ public class ScrollLoop : GameBehaviour
     public void SetMiddleIndex(int index)
     {
         first = Math.Max(0, Math.Min(index - visibleCount / 2, count - visibleCount));
-        UpdateGird(content, prefab, Math.Min(visibleCount, count), (i, row) => setItem(first + i, row));
+        UpdateGrid(content, prefab, Math.Min(visibleCount, count), (i, row) => setItem(first + i, row));
     }
 
     public bool IsInner(int index)
